@@ -11,10 +11,8 @@ using System.Devices;
 using System.ServiceProcess;
 using System.Threading;
 using Alnotor.Infrastructure;
-using Alnotor.Infrastructure.Security;
+using MultiLang;
 using Alnotor.Warehouse.Addins;
-using Alnotor.Infrastructure.Addins;
-using Alnotor.Infrastructure.Clusters;
 
 namespace Alnotor.PocketSetup
 {

@@ -9,7 +9,6 @@ using Alnotor.Warehouse;
 using MultiLang;
 using Alnotor.Infrastructure;
 using Microsoft.Win32;
-using SharpAdbClient;
 
 namespace Alnotor.PocketSetup
 {

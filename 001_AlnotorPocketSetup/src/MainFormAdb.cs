@@ -13,31 +13,20 @@ using System.Threading;
 using System.Xml;
 using Special.Configuration;
 using Alnotor.Infrastructure;
-using Alnotor.Warehouse.DataLogic.AppModuleAccess;
 using System.Security.Permissions;
 using System.Security.Principal;
 using System.Management;
 using System.Web.Services.Protocols;
 using System.Web.Services;
-using Alnotor.PocketSetup.WebService;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.DataCollection.DataAccess;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Prizm.ClientServer;
 using System.Reflection;
 using Alnotor.DataCollection.Serialization;
-using Alnotor.DataCollection.Links;
 using System.Diagnostics.Tracing;
-using Alnotor.PocketSetup.TsdSerialization;
-
-using SharpAdbClient.Logs;
-using SharpAdbClient.UI;
 
 
-using SharpAdbClient;
-using SharpAdbClient.DeviceCommands;
-using SharpAdbClient.DeviceExplorer;
+
 
 namespace Alnotor.PocketSetup {
 	public partial class MainFormAdb : Form {
