@@ -229,6 +229,7 @@ namespace InstallWizard.SampleWizard
             this.printButton.FlatAppearance.BorderColor = System.Drawing.SystemColors.ControlDark;
             this.printButton.Name = "printButton";
             this.printButton.UseVisualStyleBackColor = true;
+            this.printButton.Click += new System.EventHandler(this.PrintButton_Click);
             // 
             // propertyGrid1
             // 
@@ -781,9 +782,9 @@ namespace InstallWizard.SampleWizard
             labelsListBox.Items.Add(noneModel);
             labelsListBox.Items.Add(notis);
             finishLabel.Text = MultiLang.TR.Translate("AkUDsg-53", "You have selected \"My model is not in the list”, which means that there is no ready made label for your printer in the database. For more information on how to add your own label template in the printer language, see here.");
-            // The link range is a character range inside the translated text. It must be changed
-            // whenever that text changes.
-            finishLabel.LinkArea = new LinkArea(205, 11);
+            // The link is the last "here" of the translated text.
+            string here = LR.Get("here");
+            finishLabel.LinkArea = new LinkArea(finishLabel.Text.LastIndexOf(here), here.Length);
         }
 
         private List<string> GetLabels(string printerModel)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Services;
@@ -59,9 +60,13 @@ namespace Alnotor.Warehouse
     /// </summary>
     public class StorageConnector
     {
+        /// <summary>
+        /// A local database has no server, and so no DataStorage.
+        /// </summary>
         public StorageConnector(string connectionString)
         {
-            DataStorage = new DataStorage { Url = connectionString };
+            if (Uri.IsWellFormedUriString(connectionString, UriKind.Absolute))
+                DataStorage = new DataStorage { Url = connectionString };
         }
 
         public DataStorage DataStorage { get; private set; }
