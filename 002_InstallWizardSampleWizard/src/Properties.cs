@@ -71,16 +71,17 @@ namespace PrinterSetup.InstallWizard.PropertiesGrid
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            PageSetupDialog dialog = new PageSetupDialog { PageSettings = new PageSettings(new PrinterSettings { PrinterName = Helper.Printer.ConnectionString }) };
+            PrintDialog dialog = new PrintDialog { PrinterSettings = new PrinterSettings { PrinterName = Helper.Printer.ConnectionString } };
             if (dialog.ShowDialog(Helper.Form) != DialogResult.OK)
                 return value;
-            return ToText(dialog.PageSettings);
+            return ToText(dialog.PrinterSettings);
         }
 
-        public static string ToText(PageSettings settings)
+        public static string ToText(PrinterSettings settings)
         {
+            PageSettings page = settings.DefaultPageSettings;
             return string.Format(CultureInfo.InvariantCulture, "Copies={0};Landscape={1};PaperSize={2}",
-                settings.PrinterSettings.Copies, settings.Landscape, settings.PaperSize == null ? "" : settings.PaperSize.PaperName);
+                settings.Copies, page.Landscape, page.PaperSize == null ? "" : page.PaperSize.PaperName);
         }
     }
 }

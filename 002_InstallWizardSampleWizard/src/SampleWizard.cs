@@ -803,7 +803,7 @@ namespace InstallWizard.SampleWizard
                 {
                     // The folder prefix is stripped so that file names are listed. Duplicates and
                     // printer_setup files are skipped.
-                    string file = unit.Replace(modelPath + "\\", "");
+                    string file = unit.Replace(modelPath + Path.DirectorySeparatorChar, "");
                     if (!list.Contains(file))
                     {
                         if (!file.ToLower().Contains("printer_setup"))
