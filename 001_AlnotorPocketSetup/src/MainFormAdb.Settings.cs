@@ -255,11 +255,15 @@ namespace Alnotor.PocketSetup
         }
 
         /// <summary>
-        /// Shows the panel of the terminal found by the last poll, then polls again.
+        /// Shows the panel of the terminal found by the last poll, then polls again. While an
+        /// Android install runs, polling is paused and the panels stay.
         /// </summary>
         private void AfterAvailable(TSD_Type result)
         {
-            if (result == TSD_Type.Android)
+            if (stopCheckAndroidDevice)
+            {
+            }
+            else if (result == TSD_Type.Android)
             {
                 terminalAvaible = false;
                 androidPanel.Visible = true;
