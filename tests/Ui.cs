@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Alnotor.Infrastructure;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Alnotor.Tests
 {
