@@ -37,7 +37,7 @@ namespace Alnotor.Tests
 
         /// <summary>
         /// The program's folder as the form sees it: the test host's. The shipped presets are
-        /// put there for the run.
+        /// put there.
         /// </summary>
         public static string ProgramDir => Application.StartupPath;
 
@@ -46,13 +46,9 @@ namespace Alnotor.Tests
         private static string CopyPresets()
         {
             string target = Path.Combine(ProgramDir, "Presets");
-            if (!Directory.Exists(target))
-            {
-                Directory.CreateDirectory(target);
-                foreach (string file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(Installer).Assembly.Location), "Presets")))
-                    File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(target, true);
-            }
+            Directory.CreateDirectory(target);
+            foreach (string file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(Installer).Assembly.Location), "Presets")))
+                File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
             return target;
         }
 
