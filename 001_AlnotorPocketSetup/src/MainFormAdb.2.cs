@@ -128,17 +128,17 @@ namespace Alnotor.PocketSetup
 
         private void activeSyncLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(TR.Translate("AQoJUA-155", "http://www.microsoft.com/downloads/ru-ru/details.aspx?FamilyID=9e641c34-6f7f-404d-a04b-dc09f8141141"));
+            RunProcess.OpenPage(TR.Translate("AQoJUA-155", "http://www.microsoft.com/downloads/ru-ru/details.aspx?FamilyID=9e641c34-6f7f-404d-a04b-dc09f8141141"), "");
         }
 
         private void deviceManager32LinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(TR.Translate("AQoJUw-156", "http://www.microsoft.com/downloads/ru-ru/details.aspx?FamilyID=46f72df1-e46a-4a5f-a791-09f07aaa1914"));
+            RunProcess.OpenPage(TR.Translate("AQoJUw-156", "http://www.microsoft.com/downloads/ru-ru/details.aspx?FamilyID=46f72df1-e46a-4a5f-a791-09f07aaa1914"), "");
         }
 
         private void deviceManager64LinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(TR.Translate("AQoJVA-157", "http://www.microsoft.com/downloads/ru-ru/details.aspx?FamilyID=4F68EB56-7825-43B2-AC89-2030ED98ED95"));
+            RunProcess.OpenPage(TR.Translate("AQoJVA-157", "http://www.microsoft.com/downloads/ru-ru/details.aspx?FamilyID=4F68EB56-7825-43B2-AC89-2030ED98ED95"), "");
         }
 
         private void addinsButton_Click(object sender, EventArgs e)
@@ -166,7 +166,7 @@ namespace Alnotor.PocketSetup
         {
             try
             {
-                System.Diagnostics.Process.Start(url);
+                RunProcess.OpenPage(url, "");
             }
             catch (Exception exc)
             {

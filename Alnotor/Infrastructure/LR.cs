@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 
 namespace Alnotor
@@ -17,11 +18,16 @@ namespace Alnotor
     public static class RunProcess
     {
         /// <summary>
-        /// Opens the page in the default browser.
+        /// Opens the page in the default browser: through the shell on Windows, through
+        /// xdg-open elsewhere.
         /// </summary>
         public static void OpenPage(string url, string args)
         {
-            Process.Start(string.IsNullOrEmpty(args) ? url : url + args);
+            string page = url + args;
+            if (System.Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + page + "\"");
+            else
+                Process.Start(page);
         }
     }
 }
