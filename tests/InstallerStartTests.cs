@@ -52,6 +52,8 @@ namespace Alnotor.Tests
                     Assert.True(installer.Get<CheckBox>("kioskBox").Checked);
                     Assert.Equal("10.0.0.5", installer.Get<ComboBox>("msServerIpBox").Text);
                     Assert.Equal("6F9619FF-8B86-D011-B42D-00C04FC964FF", installer.Get<TextBox>("deviceCodeTextBox").Text);
+                    installer.Call("copyToBufferButton_Click", null, EventArgs.Empty);
+                    Assert.Equal("6F9619FF-8B86-D011-B42D-00C04FC964FF", Clipboard.GetText());
                     Assert.True(installer.Get<Button>("setupButton").Enabled);
 
                     Directory.Delete(terminal, true);

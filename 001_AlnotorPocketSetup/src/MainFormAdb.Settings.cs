@@ -260,10 +260,10 @@ namespace Alnotor.PocketSetup
         /// </summary>
         private void AfterAvailable(TSD_Type result)
         {
+            timer1.Enabled = true;
             if (stopCheckAndroidDevice)
-            {
-            }
-            else if (result == TSD_Type.Android)
+                return;
+            if (result == TSD_Type.Android)
             {
                 terminalAvaible = false;
                 androidPanel.Visible = true;
@@ -287,7 +287,6 @@ namespace Alnotor.PocketSetup
                 noactiveSyncPanel.Visible = noActiveSync;
                 waitPanel.Visible = !noActiveSync;
             }
-            timer1.Enabled = true;
         }
 
         private void presetsBox_SelectedIndexChanged(object sender, EventArgs e)

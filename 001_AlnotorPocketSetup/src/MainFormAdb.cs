@@ -18,7 +18,6 @@ using System.Security.Principal;
 using System.Management;
 using System.Web.Services.Protocols;
 using System.Web.Services;
-using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse;
 using System.Reflection;

@@ -14,11 +14,8 @@ namespace Alnotor.Warehouse
         public const string UpdateSite = "http://alnotor.ru/updates/Android/";
         public const string MarketPage = "https://play.google.com/store/apps/details?id=com.alnotor.android.MobileSMARTS.v3";
 
-        private readonly AppDescription description;
-
         public DynamicLinksProvider(AppDescription description)
         {
-            this.description = description;
         }
 
         public string this[DynamicLink link]
