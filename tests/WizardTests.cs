@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -146,6 +147,8 @@ namespace Alnotor.Tests
                     Properties properties = (Properties)run.Get<PropertyGrid>("propertyGrid1").SelectedObject;
                     Assert.Equal(new[] { "Printer 1", printers.Items[0], "Zebra" }, new object[] { properties.Name, properties.ConnString, properties.PrinterModel });
                     Assert.False(run.Get<Button>("printButton").Enabled || run.Wizard.buttonCancel.Enabled);
+                    properties.Name = "Shelf printer";
+                    properties.PrinterModel = "Citizen";
                     properties.PrinterParams = "Copies=2;Landscape=False;PaperSize=A4";
                     object[] args = { run.Get<PropertyGrid>("propertyGrid1"), "Printer Settings", null };
                     Ui.Call(run.Form, "TryFindGridItem", args);
@@ -161,7 +164,7 @@ namespace Alnotor.Tests
 
                     run.Click(run.Wizard.buttonCancel);
                     Printer saved = new StorageConnector(url).GetPrintersBook().Printers.Last();
-                    Assert.Equal(new[] { properties.Id, "Printer 1", "Zebra", "Copies=2;Landscape=False;PaperSize=A4" }, new[] { saved.Id, saved.PrinterName, saved.PrinterModel, saved.DevModeData });
+                    Assert.Equal(new[] { properties.Id, "Shelf printer", "Citizen", "Copies=2;Landscape=False;PaperSize=A4" }, new[] { saved.Id, saved.PrinterName, saved.PrinterModel, saved.DevModeData });
                 }
             }
             finally
@@ -193,12 +196,19 @@ namespace Alnotor.Tests
             {
                 using (Run run = new Run("h_3"))
                 {
-                    run.Click(run.Wizard.buttonHelp);
-                    foreach (string handler in new[] { "LinkLabel3_LinkClicked", "LinkLabel4_LinkClicked", "FinishLabel_LinkClicked" })
-                        Ui.Call(run.Form, handler, null, null);
-                    Assert.True(Ui.WaitFor(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 4));
-                    Assert.Equal(new[] { "https://help.example/support/category:262/", "https://help.example/support/category:850/",
-                        "https://help.example/support/category:851/", "https://help.example/support/50638/" }, File.ReadAllLines(opened));
+                    // Each click starts its own xdg-open: wait for its page before the next click.
+                    List<string> pages = new List<string>();
+                    foreach (var (click, page) in new (Action, string)[] {
+                        (() => run.Click(run.Wizard.buttonHelp), "category:262/"),
+                        (() => Ui.Call(run.Form, "LinkLabel3_LinkClicked", null, null), "category:850/"),
+                        (() => Ui.Call(run.Form, "LinkLabel4_LinkClicked", null, null), "category:851/"),
+                        (() => Ui.Call(run.Form, "FinishLabel_LinkClicked", null, null), "50638/") })
+                    {
+                        click();
+                        pages.Add("https://help.example/support/" + page);
+                        Assert.True(Ui.WaitFor(() => File.Exists(opened) && File.ReadAllLines(opened).Length == pages.Count));
+                        Assert.Equal(pages, File.ReadAllLines(opened));
+                    }
 
                     Ui.Answer = text => DialogResult.No;
                     run.Form.Close();
