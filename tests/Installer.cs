@@ -36,8 +36,8 @@ namespace Alnotor.Tests
         public object Call(string name, params object[] args) => Ui.Call(Form, name, args);
 
         /// <summary>
-        /// The program's folder as the form sees it: the test host's. The shipped presets are
-        /// put there.
+        /// The program's folder as the form sees it: the test host's. The shipped presets and
+        /// ItsUtils.dll are put there.
         /// </summary>
         public static string ProgramDir => Application.StartupPath;
 
@@ -49,6 +49,7 @@ namespace Alnotor.Tests
             Directory.CreateDirectory(target);
             foreach (string file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(Installer).Assembly.Location), "Presets")))
                 File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Installer).Assembly.Location), "ItsUtils.dll"), Path.Combine(ProgramDir, "ItsUtils.dll"), true);
             return target;
         }
 

@@ -100,7 +100,7 @@ namespace Alnotor.Tests
         }
 
         [Fact]
-        public void LogsWhatFailsWhenTheTerminalRefusesTheSecurityPolicy()
+        public void RunsSetSecurityFlagWhenTheTerminalRefusesTheSecurityPolicy()
         {
             Installer.Register();
             string terminal = Installer.CeTerminal();
@@ -108,7 +108,9 @@ namespace Alnotor.Tests
             using (Installer installer = new Installer(ceDevice: terminal))
             {
                 Assert.StartsWith("After this message is closed, look at your mobile device screen!", Ui.Messages[0]);
-                Assert.Contains("ItsUtils.dll", Installer.ReadLog());
+                Assert.Equal(new[] { @"\SetSecurityFlag.exe  \ItsUtils.dll" }, File.ReadAllLines(Path.Combine(terminal, "processes.txt")));
+                Assert.False(File.Exists(Path.Combine(terminal, "SetSecurityFlag.exe")));
+                Assert.False(File.Exists(Path.Combine(terminal, "ItsUtils.dll")));
                 Assert.True(installer.Get<Panel>("mainPanel").Visible);
             }
         }
