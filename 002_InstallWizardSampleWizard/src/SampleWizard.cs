@@ -117,9 +117,10 @@ namespace InstallWizard.SampleWizard
             newPrinter.Id = _id;
             newPrinter.ConnectionString = _printer;
             // The "not in the list" entry is stored as an empty model, not as its caption.
-            newPrinter.PrinterModel = _printerModel == LR.Get(MultiLang.TR.Translate("AkUDiw-47", @"My model is not in the list")) ? "" : _printerModel;
-            newPrinter.PrinterName = _name;
-            newPrinter.DevModeData = ((PrinterSetup.InstallWizard.PropertiesGrid.Properties)propertyGrid1.SelectedObject).PrinterParams;
+            var props = (PrinterSetup.InstallWizard.PropertiesGrid.Properties)propertyGrid1.SelectedObject;
+            newPrinter.PrinterModel = props.PrinterModel == LR.Get(MultiLang.TR.Translate("AkUDiw-47", @"My model is not in the list")) ? "" : props.PrinterModel;
+            newPrinter.PrinterName = props.Name;
+            newPrinter.DevModeData = props.PrinterParams;
             config.Printers.Add(newPrinter);
             _connector.SetPrintersBook(config);
         }
@@ -422,9 +423,10 @@ namespace InstallWizard.SampleWizard
             newPrinter.ConnectionString = _printer;
             // This builds the same printer as AddPrinter, with the same Id, so the test print
             // targets the record that will later be saved.
-            newPrinter.PrinterModel = _printerModel == LR.Get(MultiLang.TR.Translate("AkUDiw-47", @"My model is not in the list")) ? "" : _printerModel;
-            newPrinter.PrinterName = _name;
-            newPrinter.DevModeData = ((PrinterSetup.InstallWizard.PropertiesGrid.Properties)propertyGrid1.SelectedObject).PrinterParams;
+            var props = (PrinterSetup.InstallWizard.PropertiesGrid.Properties)propertyGrid1.SelectedObject;
+            newPrinter.PrinterModel = props.PrinterModel == LR.Get(MultiLang.TR.Translate("AkUDiw-47", @"My model is not in the list")) ? "" : props.PrinterModel;
+            newPrinter.PrinterName = props.Name;
+            newPrinter.DevModeData = props.PrinterParams;
             var config = _connector.GetPrintersBook();
             config.Printers.Add(newPrinter);
             _connector.SetPrintersBook(config);
