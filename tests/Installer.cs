@@ -45,11 +45,11 @@ namespace Alnotor.Tests
 
         private static string CopyPresets()
         {
-            string target = Path.Combine(ProgramDir, "Presets");
+            string build = Path.GetDirectoryName(typeof(Installer).Assembly.Location), target = Path.Combine(ProgramDir, "Presets");
             Directory.CreateDirectory(target);
-            foreach (string file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(Installer).Assembly.Location), "Presets")))
+            foreach (string file in Directory.GetFiles(Path.Combine(build, "Presets")))
                 File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Installer).Assembly.Location), "ItsUtils.dll"), Path.Combine(ProgramDir, "ItsUtils.dll"), true);
+            File.Copy(Path.Combine(build, "ItsUtils.dll"), Path.Combine(ProgramDir, "ItsUtils.dll"), true);
             return target;
         }
 
