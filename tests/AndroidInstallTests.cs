@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
@@ -124,15 +125,17 @@ namespace Alnotor.Tests
         [Fact]
         public void OffersTheUpdateSiteWhenTheDatabaseHasNoClient()
         {
-            // Python's file server, as the proxy, serves http://host/path from <folder>/http:/host/path.
-            string database = Installer.Database(), terminal = Ui.TempDir(), site = Ui.TempDir(), android = Path.Combine(site, "http:", "alnotor.ru", "updates", "Android");
+            // The proxy serves the site's files over TLS alone and writes each plain request to refused.
+            string database = Installer.Database(), terminal = Ui.TempDir(), site = Ui.TempDir(), android = Path.Combine(site, "updates", "Android"), refused = Path.Combine(site, "refused.txt");
             Directory.CreateDirectory(android);
             Apk(Path.Combine(android, "ms.apk"), "com.alnotor.android.MobileSMARTS.v3");
-            File.WriteAllText(Path.Combine(android, "Versions.xml"), "<Versions><Version Variant=\"MobileSMARTS\" Number=\"3.2\" FilePath=\"http://alnotor.ru/updates/Android/ms.apk\"/></Versions>");
+            string index = Path.Combine(android, "Versions.xml"), versions = "<Versions><Version Variant=\"MobileSMARTS\" Number=\"3.2\" FilePath=\"{0}://alnotor.ru/updates/Android/ms.apk\"/></Versions>";
+            File.WriteAllText(index, string.Format(versions, "http"));
             Installer.Register(new[] { "a3_3", "North", database, "Local", "", "" });
             int port;
-            Process proxy = Serve("-m http.server --bind 127.0.0.1 {0} --directory \"" + site + "\"", out port);
+            Process proxy = Serve("\"" + Path.Combine(Path.GetDirectoryName(typeof(AndroidInstallTests).Assembly.Location), "siteproxy.py") + "\" {0} \"" + site + "\" \"" + refused + "\"", out port);
             IWebProxy systemProxy = WebRequest.DefaultWebProxy;
+            RemoteCertificateValidationCallback validation = ServicePointManager.ServerCertificateValidationCallback;
             try
             {
                 using (Installer installer = new Installer(database, androidDevice: terminal))
@@ -143,13 +146,20 @@ namespace Alnotor.Tests
                     Assert.StartsWith("No Android client installation package found", Ui.LastMessage);
 
                     WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
+                    // The certificate that the proxy made for the site is taken in this test alone.
+                    ServicePointManager.ServerCertificateValidationCallback = (s, certificate, chain, errors) => true;
                     Ui.Answer = text => DialogResult.Yes;
+                    Install(installer, "Android client not installed. Failed to retrieve information from the APK file. The file may be corrupt.");
+                    Assert.False(File.Exists(Device(terminal, "/data/system/packages.txt")));
+                    File.WriteAllText(index, string.Format(versions, "https"));
                     Install(installer, Sent);
                     Assert.Equal("com.alnotor.android.MobileSMARTS.v3\n", File.ReadAllText(Device(terminal, "/data/system/packages.txt")));
+                    Assert.False(File.Exists(refused));
                 }
             }
             finally
             {
+                ServicePointManager.ServerCertificateValidationCallback = validation;
                 WebRequest.DefaultWebProxy = systemProxy;
                 proxy.Kill();
             }

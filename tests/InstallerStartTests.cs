@@ -37,7 +37,7 @@ namespace Alnotor.Tests
             Installer.Register(new[] { "a_3", "Empty", empty, "Local", "", "" }, new[] { "b_3", "North", north, "Local", "", "" });
             File.WriteAllText(Path.Combine(Presets, "Memor.config"), File.ReadAllText(Path.Combine(Presets, "Default.config"))
                 .Replace("key=\"serverIp\" value=\"\"", "key=\"serverIp\" value=\"10.0.0.5\"").Replace("key=\"kiosk\" value=\"False\"", "key=\"kiosk\" value=\"True\""));
-            File.WriteAllText(Path.Combine(Presets, "Memor.xml"), "<preset><modelKeys><oemInfo mode=\"AND\">memor</oemInfo><platformName>CE 6</platformName></modelKeys></preset>");
+            File.WriteAllText(Path.Combine(Presets, "Memor.xml"), "<preset><modelKeys><!-- Datalogic --><oemInfo mode=\"AND\">memor</oemInfo><platformName>CE 6</platformName></modelKeys></preset>");
             string terminal = Installer.CeTerminal();
             try
             {

@@ -143,8 +143,8 @@ namespace Alnotor.PocketSetup
 
         private void addinsButton_Click(object sender, EventArgs e)
         {
-            AddinsForm f = new AddinsForm();
-            f.ShowDialog();
+            using (AddinsForm f = new AddinsForm())
+                f.ShowDialog();
         }
 
         // Обработчик клика на ссылку по любому адресу
@@ -220,13 +220,11 @@ namespace Alnotor.PocketSetup
 
         private void MarketpictureBox_MouseHover(object sender, EventArgs e)
         {
-            ToolTip toolTip = new ToolTip();
             toolTip.SetToolTip(sender as PictureBox, GetDynamicLink(DynamicLink.Market));
         }
 
         private void APKpictureBox_MouseHover(object sender, EventArgs e)
         {
-            ToolTip toolTip = new ToolTip();
             toolTip.SetToolTip(sender as PictureBox, GetDynamicLink(DynamicLink.APK));
         }
 
@@ -320,7 +318,7 @@ namespace Alnotor.PocketSetup
                 }
             } while (Directory.Exists(path)); 
 
-            Directory.CreateDirectory(path);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
             return path + ".apk";
         }
 
@@ -328,7 +326,7 @@ namespace Alnotor.PocketSetup
         {
             foreach (char c in path)
             {
-                if (c >= '\x0410' && c <= '\x044f')
+                if ((c >= '\x0410' && c <= '\x044f') || c == '\x0401' || c == '\x0451')
                     return true;
             }
             return false;
@@ -347,7 +345,7 @@ namespace Alnotor.PocketSetup
                 {
                     packageNameApk = String.Empty;
                     Version curVersion = new Version(0, 0, 0, 0);
-                    string baseUpdateUrl = "http://alnotor.ru/updates/Android/";
+                    string baseUpdateUrl = "https://alnotor.ru/updates/Android/";
                     AppDescription appDescr = selectedInstance?.GetAppDescription();
                     CheckUpdate.SoftwareVersionDescription versionDescr = CheckUpdate.IsUpdateAvailableFullInfoPath(baseUpdateUrl, curVersion, GetAndroidClientVariant(appDescr), "", false);
                     // Если не нашли сборки с базовым функционалом - пробуем найти хоть какой-нибудь
@@ -358,7 +356,7 @@ namespace Alnotor.PocketSetup
                     }
                     bool clientInstalled = false;
                     // найдена сборка
-                    if (versionDescr != null && !String.IsNullOrEmpty(versionDescr.FilePath))
+                    if (versionDescr != null && !String.IsNullOrEmpty(versionDescr.FilePath) && versionDescr.FilePath.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                     {
                         String tmpFileAPK = GetTempDirectory();
                         try
@@ -493,9 +491,15 @@ namespace Alnotor.PocketSetup
                         }
                         catch (Exception exc)
                         {
+                            Log.Write("Installing the Android client from " + versionDescr.FilePath, exc);
                         }
                         finally
                         {
+                            if (webClient != null)
+                            {
+                                webClient.Dispose();
+                                webClient = null;
+                            }
                             if (eventM != null)
                             {
                                 eventM.Set();
@@ -725,6 +729,7 @@ namespace Alnotor.PocketSetup
             }
             catch (System.Exception exc)
             {
+                Log.Write("Reading the package " + filename, exc);
             }
         }
         #endregion

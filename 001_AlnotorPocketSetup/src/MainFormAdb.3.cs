@@ -90,7 +90,7 @@ namespace Alnotor.PocketSetup
                         }
                         else
                         {
-                            WebClientTimeout webClient = new WebClientTimeout();
+                            webClient = new WebClientTimeout();
                             webClient.Credentials = CredentialCache.DefaultCredentials;
                             webClient.UseDefaultCredentials = true;
 
@@ -236,13 +236,19 @@ namespace Alnotor.PocketSetup
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception exc)
                     {
+                        Log.Write("Installing the Android client from " + findPathBaseClient, exc);
                     }
                     finally
                     {
-                        // Releases and disposes the wait handle if an exception left it in use, so
-                        // no waiter stays blocked.
+                        // Releases the download client and the wait handle if an exception left
+                        // them in use, so no waiter stays blocked.
+                        if (webClient != null)
+                        {
+                            webClient.Dispose();
+                            webClient = null;
+                        }
                         if(eventM != null)
                         {
                             eventM.Set();

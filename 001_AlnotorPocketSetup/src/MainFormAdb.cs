@@ -431,6 +431,9 @@ namespace Alnotor.PocketSetup {
 			catch {
 				return "";
 			}
+			finally {
+				keyActiveSync.Close();
+			}
 		}
 
 		[DllImport("shell32.dll", EntryPoint = "IsUserAnAdmin")]
@@ -656,7 +659,7 @@ namespace Alnotor.PocketSetup {
 
 							// Every key with mode="AND" must match. The first failure rejects this
 							// file. A file with no AND keys passes this stage.
-							foreach (XmlElement childXmlElement in modelKeys) {
+							foreach (XmlElement childXmlElement in modelKeys.OfType<XmlElement>()) {
 								XmlAttribute attr = childXmlElement.Attributes["mode"];
 								if (attr == null || attr.Value.ToUpper() != "AND") continue;
 
@@ -668,7 +671,7 @@ namespace Alnotor.PocketSetup {
 
 							// Among the remaining keys, one match is enough. A file with only AND
 							// keys never sets matched and so is never selected.
-							foreach (XmlElement childXmlElement in modelKeys) {
+							foreach (XmlElement childXmlElement in modelKeys.OfType<XmlElement>()) {
 								XmlAttribute attr = childXmlElement.Attributes["mode"];
 								if (attr != null && attr.Value.ToUpper() == "AND") continue;
 

@@ -11,7 +11,7 @@ namespace Alnotor.Warehouse
     /// </summary>
     public class DynamicLinksProvider
     {
-        public const string UpdateSite = "http://alnotor.ru/updates/Android/";
+        public const string UpdateSite = "https://alnotor.ru/updates/Android/";
         public const string MarketPage = "https://play.google.com/store/apps/details?id=com.alnotor.android.MobileSMARTS.v3";
 
         public DynamicLinksProvider(AppDescription description)
