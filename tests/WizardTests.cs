@@ -162,9 +162,22 @@ namespace Alnotor.Tests
                     run.Click(run.Get<Button>("printButton"));
                     Assert.StartsWith("Error when printing via the server. Test label file not found", Ui.LastMessage);
 
+                    // Another printer and model picked after a visit to the finish page replace the
+                    // grid's, and the settings made for the first printer are dropped.
+                    run.Click(run.Wizard.buttonBack);
+                    run.Click(run.Wizard.buttonBack);
+                    printers.SelectedIndex = 1;
+                    run.Click(run.Wizard.buttonNext);
+                    run.Get<ListBox>("printerModelsListBox").SelectedItem = "My model is not in the list";
+                    run.Click(run.Wizard.buttonNext);
+                    Assert.Equal(new[] { "Shelf printer", printers.Items[1], "My model is not in the list", null }, new object[] { properties.Name, properties.ConnString, properties.PrinterModel, properties.PrinterParams });
+                    Assert.False(run.Get<Button>("printButton").Enabled || run.Wizard.buttonCancel.Enabled);
+                    properties.PrinterParams = "Copies=3;Landscape=True;PaperSize=A4";
+                    Ui.Call(run.Form, "PropertyGrid1_PropertyValueChanged", null, new PropertyValueChangedEventArgs((GridItem)args[2], null));
+
                     run.Click(run.Wizard.buttonCancel);
                     Printer saved = new StorageConnector(url).GetPrintersBook().Printers.Last();
-                    Assert.Equal(new[] { properties.Id, "Shelf printer", "Citizen", "Copies=2;Landscape=False;PaperSize=A4" }, new[] { saved.Id, saved.PrinterName, saved.PrinterModel, saved.DevModeData });
+                    Assert.Equal(new[] { properties.Id, "Shelf printer", printers.Items[1], "", "Copies=3;Landscape=True;PaperSize=A4" }, new object[] { saved.Id, saved.PrinterName, saved.ConnectionString, saved.PrinterModel, saved.DevModeData });
                 }
             }
             finally

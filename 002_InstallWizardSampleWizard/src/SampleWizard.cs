@@ -641,7 +641,8 @@ namespace InstallWizard.SampleWizard
             if (radioStationaryLabelPrinter.Checked)
             {
                 // The grid object, Id and name are created only once, so going back and forward
-                // keeps the user's edits and the same Id.
+                // keeps the user's edits and the same Id. A printer or model picked anew replaces
+                // the grid's one.
                 if (!finishPageInited)
                 {
                     _id = Guid.NewGuid().ToString();
@@ -714,6 +715,7 @@ namespace InstallWizard.SampleWizard
                 pageFinish.Description = "";
                 printButton.Visible = false;
                 propertyGrid1.Visible = false;
+                wizardSample.buttonCancel.Enabled = true;
             }
         }
 
@@ -748,6 +750,10 @@ namespace InstallWizard.SampleWizard
         {
             var printerModelsListBox = sender as ListBox;            
             _printerModel = printerModelsListBox.SelectedItem.ToString();
+            // A model picked anew after the finish page was built replaces the grid's one.
+            var props = propertyGrid1.SelectedObject as PrinterSetup.InstallWizard.PropertiesGrid.Properties;
+            if (props != null)
+                props.PrinterModel = _printerModel;
             labelsListBox.Items.Clear();
             // The comparison uses the same translated caption that GetPrinerModels adds as the
             // last entry.
@@ -828,6 +834,15 @@ namespace InstallWizard.SampleWizard
             if (printersList.SelectedItem == null)
                 return;
             _printer = printersList.SelectedItem.ToString();
+            // A printer picked anew after the finish page was built replaces the grid's one, and
+            // the settings made for the old printer are dropped.
+            var props = propertyGrid1.SelectedObject as PrinterSetup.InstallWizard.PropertiesGrid.Properties;
+            if (props != null && props.ConnString != _printer)
+            {
+                props.ConnString = Helper.Printer.ConnectionString = _printer;
+                props.PrinterParams = null;
+                printButton.Enabled = false;
+            }
             wizardSample.NextEnabled = true;
         }
 
@@ -875,6 +890,7 @@ namespace InstallWizard.SampleWizard
                 catch (Exception) 
                 {
                     MessageBox.Show(MultiLang.TR.Translate("AkUDng-51", "Error when printing via the server. For details, see the server_errors.log file in the server folder."), MultiLang.TR.Translate("AkUDng-50", "Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
 
                 // Both arrays are empty, so the loop below never runs and only the template text
