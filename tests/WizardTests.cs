@@ -139,10 +139,14 @@ namespace Alnotor.Tests
                     Assert.True(run.Wizard.NextEnabled);
                     run.Click(run.Wizard.UpdateListButton);
                     Assert.False(run.Wizard.NextEnabled);
-                    printers.SelectedIndex = 0;
-                    run.Click(run.Wizard.buttonNext);
-                    run.Get<ListBox>("printerModelsListBox").SelectedItem = "Zebra";
-                    run.Click(run.Wizard.buttonNext);
+                    Action<int, string> choose = (printer, model) =>
+                    {
+                        printers.SelectedIndex = printer;
+                        run.Click(run.Wizard.buttonNext);
+                        run.Get<ListBox>("printerModelsListBox").SelectedItem = model;
+                        run.Click(run.Wizard.buttonNext);
+                    };
+                    choose(0, "Zebra");
 
                     Properties properties = (Properties)run.Get<PropertyGrid>("propertyGrid1").SelectedObject;
                     Assert.Equal(new[] { "Printer 1", printers.Items[0], "Zebra" }, new object[] { properties.Name, properties.ConnString, properties.PrinterModel });
@@ -166,10 +170,7 @@ namespace Alnotor.Tests
                     // grid's, and the settings made for the first printer are dropped.
                     run.Click(run.Wizard.buttonBack);
                     run.Click(run.Wizard.buttonBack);
-                    printers.SelectedIndex = 1;
-                    run.Click(run.Wizard.buttonNext);
-                    run.Get<ListBox>("printerModelsListBox").SelectedItem = "My model is not in the list";
-                    run.Click(run.Wizard.buttonNext);
+                    choose(1, "My model is not in the list");
                     Assert.Equal(new[] { "Shelf printer", printers.Items[1], "My model is not in the list", null }, new object[] { properties.Name, properties.ConnString, properties.PrinterModel, properties.PrinterParams });
                     Assert.False(run.Get<Button>("printButton").Enabled || run.Wizard.buttonCancel.Enabled);
                     properties.PrinterParams = "Copies=3;Landscape=True;PaperSize=A4";
