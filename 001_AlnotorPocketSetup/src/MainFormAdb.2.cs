@@ -345,7 +345,7 @@ namespace Alnotor.PocketSetup
                 {
                     packageNameApk = String.Empty;
                     Version curVersion = new Version(0, 0, 0, 0);
-                    string baseUpdateUrl = "https://alnotor.ru/updates/Android/";
+                    string baseUpdateUrl = DynamicLinksProvider.UpdateSite;
                     AppDescription appDescr = selectedInstance?.GetAppDescription();
                     CheckUpdate.SoftwareVersionDescription versionDescr = CheckUpdate.IsUpdateAvailableFullInfoPath(baseUpdateUrl, curVersion, GetAndroidClientVariant(appDescr), "", false);
                     // Если не нашли сборки с базовым функционалом - пробуем найти хоть какой-нибудь
