@@ -228,7 +228,7 @@ namespace Alnotor.Tests
         {
             using (Installer installer = new Installer())
             {
-                installer.Call("button2_Click", null, EventArgs.Empty);
+                installer.Call("exitButton_Click", null, EventArgs.Empty);
                 Assert.True(Ui.WaitFor(() => !installer.Form.Visible, 5));
             }
         }

@@ -12,7 +12,7 @@ namespace Alnotor.Tests
         private static void Setup(Installer installer)
         {
             Assert.True(installer.Get<Button>("setupButton").Enabled);
-            installer.Call("button1_Click", null, EventArgs.Empty);
+            installer.Call("setupButton_Click", null, EventArgs.Empty);
             Assert.True(installer.Get<Button>("setupButton").Enabled);
         }
 

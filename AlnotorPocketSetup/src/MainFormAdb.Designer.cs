@@ -203,7 +203,7 @@ namespace Alnotor.PocketSetup
             linkLabel3.Name = "linkLabel3";
             linkLabel3.TabStop = true;
             linkLabel3.UseCompatibleTextRendering = true;
-            linkLabel3.LinkClicked += new LinkLabelLinkClickedEventHandler(linkLabel4_LinkClicked);
+            linkLabel3.LinkClicked += new LinkLabelLinkClickedEventHandler(linkLabel3_LinkClicked);
             // 
             // pictureBox2
             // 
@@ -505,7 +505,7 @@ namespace Alnotor.PocketSetup
             setupButton.ForeColor = System.Drawing.Color.White;
             setupButton.Name = "setupButton";
             setupButton.UseVisualStyleBackColor = false;
-            setupButton.Click += new EventHandler(button1_Click);
+            setupButton.Click += new EventHandler(setupButton_Click);
             // 
             // exitButton
             // 
@@ -514,7 +514,7 @@ namespace Alnotor.PocketSetup
             exitButton.ForeColor = System.Drawing.Color.White;
             exitButton.Name = "exitButton";
             exitButton.UseVisualStyleBackColor = false;
-            exitButton.Click += new EventHandler(button2_Click);
+            exitButton.Click += new EventHandler(exitButton_Click);
             // 
             // advPropsPanel
             // 

@@ -193,7 +193,7 @@ namespace Alnotor.PocketSetup
             return linksProvider[linkType];
         }
 
-        private void linkLabel4_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabel3_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             openUrl("http://www.alnotor.ru/support/2593/", linkLabel3);
         }

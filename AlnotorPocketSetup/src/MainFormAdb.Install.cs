@@ -38,7 +38,7 @@ namespace Alnotor.PocketSetup
         /// Setup: writes the client's settings, its program files and the selected database to
         /// the Windows CE terminal.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void setupButton_Click(object sender, EventArgs e)
         {
             setupButton.Enabled = false;
             processForm = new ProcessFormAdb();

@@ -307,7 +307,7 @@ namespace Alnotor.PocketSetup
             CheckSetupAvaibility();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void exitButton_Click(object sender, EventArgs e)
         {
             Close();
         }
