@@ -37,8 +37,8 @@ namespace Alnotor.PocketSetup
             // Windows Forms controls may only be touched from the thread that created them.
             Thread loader = new Thread(() => 
             {
-                string ver;
-                string findPathBaseClient = TryFindBaseClientInstall(out ver);
+                string packageName;
+                string findPathBaseClient = TryFindBaseClientInstall(out packageName);
 
                 if (!string.IsNullOrEmpty(findPathBaseClient))
                 {

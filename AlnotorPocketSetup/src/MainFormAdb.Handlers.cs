@@ -231,7 +231,7 @@ namespace Alnotor.PocketSetup
         private string TryFindBaseClientInstall(out string packageName)
         {
             packageName = "";
-            // 3.1: check current selected instance root's subfolder
+            // check current selected instance root's subfolder
             // any platform
             if (selectedInstance != null)
             {
@@ -652,8 +652,8 @@ namespace Alnotor.PocketSetup
         /// </summary>
         private static string GetAdbFilePath()
         {
-            string ver = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            FileInfo fi = new FileInfo(ver);
+            string location = System.Reflection.Assembly.GetExecutingAssembly().Location;
+            FileInfo fi = new FileInfo(location);
             if (fi != null)
             {
                 return Path.Combine(fi.Directory.FullName, "adb.exe");
@@ -666,8 +666,8 @@ namespace Alnotor.PocketSetup
         /// </summary>
         private static string GetAaptFilePath()
         {
-            string ver = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            FileInfo fi = new FileInfo(ver);
+            string location = System.Reflection.Assembly.GetExecutingAssembly().Location;
+            FileInfo fi = new FileInfo(location);
             if (fi != null)
             {
                 return Path.Combine(fi.Directory.FullName, "aapt.exe");
