@@ -98,7 +98,6 @@ namespace Alnotor.PocketSetup
                             webClient.DownloadFileCompleted += downloadBaseClient_DownloadFileCompleted;
 
                             eventM = new ManualResetEventSlim(false);
-                            eventM.Reset();
 
                             webClient.DownloadFileAsync(new Uri(findPathBaseClient), pathApk);
                             // Blocks the loader thread until the completed handler signals eventM.
@@ -158,23 +157,18 @@ namespace Alnotor.PocketSetup
                                                 clientInstalled = true;
 
                                                 // AskUser
-                                                bool startQuestion = false;
-
                                                 if (IsStartAppQuestion())
                                                 {
-                                                    startQuestion = true;
                                                     manager.StartApp(packageNameApk, checkBoxAutoRun.Checked);
                                                 }
 
                                                 // Проверяем наличие папки MobileSMARTS
                                                 bool createdMobileSMARTSFolder = false;
 
-                                                // Both branches give 30. The loop runs from 30 down
-                                                // to 0 inclusive, so it polls 31 times, one second
-                                                // apart, for about 31 seconds in all.
-                                                int imax = startQuestion ? 30 : 30;
-
-                                                for (int i = imax; i >= 0; i--)
+                                                // The loop runs from 30 down to 0 inclusive, so it
+                                                // polls 31 times, one second apart, for about 31
+                                                // seconds in all.
+                                                for (int i = 30; i >= 0; i--)
                                                 {
                                                     Thread.Sleep(1000);
 
@@ -331,7 +325,6 @@ namespace Alnotor.PocketSetup
             bool ret = false;
 
             ManualResetEventSlim eventS = new ManualResetEventSlim(false);
-            eventS.Reset();
 
             this.Invoke(new Action(() =>
             {

@@ -58,8 +58,7 @@ namespace Alnotor.PocketSetup
                 {
                     manager.Dispose();
                     manager = null;
-                    res = TSD_Type.Win;
-                    return res;
+                    return TSD_Type.Win;
                 }
             }
             catch (System.Exception exc)
@@ -284,13 +283,10 @@ namespace Alnotor.PocketSetup
 
         private bool CanTryAlnotorRu()
         {
-            bool downloadRu = false;
-            downloadRu = MessageBox.Show(this, TR.Translate("AQoJWg-159", "No Android client installation package found in the selected database. Download the latest version from alnotor.ru?"), 
+            return MessageBox.Show(this, TR.Translate("AQoJWg-159", "No Android client installation package found in the selected database. Download the latest version from alnotor.ru?"), 
                                                 TR.Translate("AQoJWw-160", "Install Android client"), 
                                                 MessageBoxButtons.YesNo, 
                                                 MessageBoxIcon.Question) == DialogResult.Yes;
-
-            return downloadRu;
         }
 
         public String GetTempDirectory()
@@ -379,7 +375,6 @@ namespace Alnotor.PocketSetup
                             if (File.Exists(tmpFileAPK))
                                 File.Delete(tmpFileAPK);
                             eventM = new ManualResetEventSlim(false);
-                            eventM.Reset();
                             webClient.DownloadFileAsync(new Uri(versionDescr.FilePath), tmpFileAPK);                            
                             eventM.Wait();
                             webClient.Dispose();
@@ -419,16 +414,14 @@ namespace Alnotor.PocketSetup
                                                 if (manager.RemoteInstallApp(resultPath, packageNameApk, checkBoxKiosk.Checked))
                                                 {
                                                     clientInstalled = true;
-                                                    bool appStartQuestion = false;
                                                     if (IsStartAppQuestion())
                                                     {
-                                                        appStartQuestion = true;
                                                         manager.StartApp(packageNameApk, checkBoxAutoRun.Checked);
                                                     }
 
                                                     // дожидаемся запуска (создания основной папки на устройстве)
                                                     bool appRunning = false;
-                                                    for (int i= appStartQuestion ? 30 : 30; i >= 0; --i)
+                                                    for (int i = 30; i >= 0; --i)
                                                     {
                                                         System.Threading.Thread.Sleep(1000);
                                                         if (AndroidDevice.DeviceWithMobileSMARTSConnected())
