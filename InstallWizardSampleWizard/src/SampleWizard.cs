@@ -86,7 +86,7 @@ namespace InstallWizard.SampleWizard
                 linkLabelHelp.Location = new Point(loc.X, loc.Y - 100);
                 warningPanel.Visible = true;
                 warningPanel.BackColor = Color.FromArgb(244, 204, 204);
-                label1.ForeColor = Color.FromArgb(255, 0, 0);
+                label1.ForeColor = Color.Red;
             }
         }
 
@@ -103,8 +103,7 @@ namespace InstallWizard.SampleWizard
                     // so it keeps growing across calls. For example, if "Printer" and "Printer 1"
                     // both exist, the first pass gives "Printer 1" and the second gives "Printer 1
                     // 2".
-                    var newName = name.Replace(name, name + " " + _suffix.ToString());
-                    return GetPrinterName(printers, newName);
+                    return GetPrinterName(printers, name + " " + _suffix);
                 }
             }
             return name;
@@ -748,7 +747,6 @@ namespace InstallWizard.SampleWizard
 
         private void PrinterModelsListBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var printerModelsListBox = sender as ListBox;            
             _printerModel = printerModelsListBox.SelectedItem.ToString();
             // A model picked anew after the finish page was built replaces the grid's one.
             var props = propertyGrid1.SelectedObject as PrinterSetup.InstallWizard.PropertiesGrid.Properties;
@@ -801,11 +799,11 @@ namespace InstallWizard.SampleWizard
             if (!Directory.Exists(modelPath))
                 return null;
             // Only files directly in the model folder are listed.
-            string[] dirs = Directory.GetFiles(modelPath);
-            if (dirs == null || dirs.Length == 0)
+            string[] files = Directory.GetFiles(modelPath);
+            if (files == null || files.Length == 0)
                 return null;
             var list = new List<string>();
-            foreach (var unit in dirs)
+            foreach (var unit in files)
             {
                 if (unit.ToLower().EndsWith(".raw") || unit.ToLower().EndsWith(".lbl"))
                 {
@@ -828,7 +826,6 @@ namespace InstallWizard.SampleWizard
 
         private void PrintersList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var printersList = sender as ListBox;
             // A refresh clears the selection and raises this event with no item, which is ignored
             // here.
             if (printersList.SelectedItem == null)
@@ -895,7 +892,7 @@ namespace InstallWizard.SampleWizard
 
                 // Both arrays are empty, so the loop below never runs and only the template text
                 // is passed.
-                var lablesTemplatesDirectory = new List<string>().ToArray();
+                var lablesTemplatesDirectory = new string[0];
 
                 var lablesUserData = new object[lablesTemplatesDirectory.Length];
 
